@@ -1,0 +1,25 @@
+using Unity.Netcode;
+using UnityEngine;
+
+public class ConnectedClients : NetworkBehaviour
+{
+    private void OnEnable() {
+        NetworkManager.Singleton.OnClientConnectedCallback += ClientConnected;
+    }
+
+    private void OnDisable() {
+        NetworkManager.Singleton.OnClientConnectedCallback -= ClientConnected;
+    }
+
+    private void ClientConnected(ulong obj) {
+        if (IsServer) {
+            Debug.Log("Server connected ");
+            ClientRpcParams clientRpcParams = new ClientRpcParams { Send = new ClientRpcSendParams { TargetClientIds = new ulong[] { obj } } };
+            SendDataClientRPC(clientRpcParams);
+        }
+    }
+
+    [ClientRpc]
+    void SendDataClientRPC(ClientRpcParams clientrpc = default) {
+    }
+}

@@ -1,0 +1,25 @@
+using UnityEngine;
+
+public class LobbySaver : MonoBehaviour {
+
+    public static LobbySaver instance;
+    public Steamworks.Data.Lobby? CurrentLobby;
+
+    private void Awake() {
+        if (instance == null) {
+            instance = this;
+        } else {
+            Destroy(gameObject);
+        }
+        DontDestroyOnLoad(gameObject);
+    }
+
+    private void OnApplicationQuit() {
+        Disconnect();
+    }
+
+    void Disconnect() {
+        CurrentLobby?.Leave();
+    }
+
+}

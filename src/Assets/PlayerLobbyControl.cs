@@ -1,0 +1,9 @@
+using Cinemachine;
+using UnityEngine;
+
+public class PlayerLobbyControl : MonoBehaviour
+{
+    public void KickPlayer() {
+        
+    }
+}
