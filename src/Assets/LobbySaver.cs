@@ -14,6 +14,18 @@ public class LobbySaver : MonoBehaviour {
         DontDestroyOnLoad(gameObject);
     }
 
+    private void OnEnable() {
+        Steamworks.SteamMatchmaking.OnLobbyEntered += OnLobbyEntered;
+    }
+
+    private void OnDisable() {
+        Steamworks.SteamMatchmaking.OnLobbyEntered -= OnLobbyEntered;
+    }
+
+    void OnLobbyEntered(Steamworks.Data.Lobby lobby) {
+        CurrentLobby = lobby;
+    }
+
     private void OnApplicationQuit() {
         Disconnect();
     }
