@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 
 namespace Unity.Netcode {
-public class ServerRpcAttribute : Attribute { public bool RequireOwnership = true; }
+public class ServerRpcAttribute : Attribute { public bool RequireOwnership; }
 public class ClientRpcAttribute : Attribute {}
 public struct ClientRpcParams { public ClientRpcSendParams Send; }
 public struct ClientRpcSendParams { public ulong[] TargetClientIds; }

@@ -41,8 +41,7 @@ public static class SteamFriends {
 namespace Steamworks.Data {
 public struct Lobby {
     internal readonly List<Friend> members;
-    internal Lobby(Friend owner) => (members, Id) = (new List<Friend> { owner }, new SteamId { Value = ++Friend.last });
-    public SteamId Id { get; }
+    internal Lobby(Friend owner) => members = new List<Friend> { owner };
     public int MemberCount => members.Count;
     public void SendChatString(string text) => SteamMatchmaking.OnChatMessage?.Invoke(this, SteamMatchmaking.Me, text);
     public void Leave() => members.Remove(SteamMatchmaking.Me);

@@ -121,10 +121,9 @@ public class CharacterController : Component {
 public class Rigidbody : Component { public Vector3 velocity; }
 
 public class Application : Object {
-    static MonoBehaviour[] Behaviours() => FindObjectsOfType<MonoBehaviour>();
     public static void Frame() {
-        foreach (var b in Behaviours().Where(b => !b.started)) { b.started = true; Call(b, "Start"); }
-        foreach (var phase in new[] { "FixedUpdate", "Update" }) foreach (var b in Behaviours()) Call(b, phase);
+        foreach (var b in FindObjectsOfType<MonoBehaviour>().Where(b => !b.started)) { b.started = true; Call(b, "Start"); }
+        foreach (var phase in new[] { "FixedUpdate", "Update" }) foreach (var b in FindObjectsOfType<MonoBehaviour>()) Call(b, phase);
         Flush();
         Input.Pressed.Clear();
     }

@@ -56,6 +56,7 @@ public class PlayerScript : NetworkBehaviour {
             verticalVelocity = -0.1f;
         }
         verticalVelocity += gravity * Time.fixedDeltaTime;
+        if (!IsServer) { player.Move(new Vector3(0, verticalVelocity, 0) * Time.fixedDeltaTime); }
         JumpAndGravityServerRPC(new Vector3(0, verticalVelocity, 0) * Time.fixedDeltaTime);
     }
 

@@ -6,6 +6,7 @@ public class BacktoMainMenu : MonoBehaviour
 {
     public void LoadMainMenu()
     {
+        if (!NetworkManager.Singleton.IsServer) { SceneManager.LoadScene("MainMenu", LoadSceneMode.Single); return; }
         NetworkManager.Singleton.SceneManager.LoadScene("MainMenu", LoadSceneMode.Single);
     }
 }
