@@ -86,7 +86,9 @@ public static class Example {
     static T Make<T>(params (string, object)[] fields) where T : Component, new() => Set(new GameObject().AddComponent<T>(), fields);
 
     static GameObject Prefab<T>() where T : Component, new() {
-        var prefab = Make<T>().gameObject; prefab.SetActive(false); return prefab;
+        var prefab = Make<T>().gameObject;
+        prefab.SetActive(false);
+        return prefab;
     }
 
     static Transform At(float x, float y) {
