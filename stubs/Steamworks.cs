@@ -16,7 +16,7 @@ public struct Friend {
 }
 
 public static class SteamMatchmaking {
-    internal static readonly Friend Me = new Friend("Me");
+    internal static readonly Friend Me = new("Me");
     public static Action<Result, Lobby> OnLobbyCreated;
     public static Action<Lobby> OnLobbyEntered;
     public static Action<Lobby, Friend> OnLobbyMemberJoined, OnLobbyMemberLeave;
@@ -41,7 +41,7 @@ public static class SteamFriends {
 namespace Steamworks.Data {
 public struct Lobby {
     internal readonly List<Friend> members;
-    internal Lobby(Friend owner) => members = new List<Friend> { owner };
+    internal Lobby(Friend owner) => members = new() { owner };
     public int MemberCount => members.Count;
     public void SendChatString(string text) => SteamMatchmaking.OnChatMessage?.Invoke(this, SteamMatchmaking.Me, text);
     public void Leave() => members.Remove(SteamMatchmaking.Me);
