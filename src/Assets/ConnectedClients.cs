@@ -15,11 +15,11 @@ public class ConnectedClients : NetworkBehaviour
         if (IsServer) {
             Debug.Log("Server connected ");
             ClientRpcParams clientRpcParams = new ClientRpcParams { Send = new ClientRpcSendParams { TargetClientIds = new ulong[] { obj } } };
-            SendDataClientRPC(clientRpcParams);
+            SendDataClientRpc(clientRpcParams);
         }
     }
 
     [ClientRpc]
-    void SendDataClientRPC(ClientRpcParams clientrpc = default) {
+    void SendDataClientRpc(ClientRpcParams clientrpc = default) {
     }
 }

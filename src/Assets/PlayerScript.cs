@@ -57,11 +57,11 @@ public class PlayerScript : NetworkBehaviour {
         }
         verticalVelocity += gravity * Time.fixedDeltaTime;
         if (!IsServer) { player.Move(new Vector3(0, verticalVelocity, 0) * Time.fixedDeltaTime); }
-        JumpAndGravityServerRPC(new Vector3(0, verticalVelocity, 0) * Time.fixedDeltaTime);
+        JumpAndGravityServerRpc(new Vector3(0, verticalVelocity, 0) * Time.fixedDeltaTime);
     }
 
     [ServerRpc]
-    void JumpAndGravityServerRPC(Vector3 verticalVelocity) {
+    void JumpAndGravityServerRpc(Vector3 verticalVelocity) {
         player.Move(new Vector3(0f, verticalVelocity.y, 0f));
     }
 
@@ -84,11 +84,11 @@ public class PlayerScript : NetworkBehaviour {
             transform.rotation = Quaternion.Euler(0f, angle, 0f);
             RotateServerRpc(angle);
             moveDir = Quaternion.Euler(0f, angle, 0f) * Vector3.forward;
-            MoveServerRPC(moveDir * speed * Time.fixedDeltaTime);
+            MoveServerRpc(moveDir * speed * Time.fixedDeltaTime);
         }
     }
     [ServerRpc]
-    void MoveServerRPC(Vector3 moveDir) {
+    void MoveServerRpc(Vector3 moveDir) {
         moveDir.y = 0f;
         player.Move(Vector3.ClampMagnitude(moveDir, speed * Time.fixedDeltaTime));
     }
