@@ -77,7 +77,7 @@ public static class Example {
             Player.AddComponent<CharacterController>();
             Set(Player.AddComponent<PlayerScript>(), ("myCamera", Make<CinemachineFreeLook>()));
             Set(Player.AddComponent<BulletsSpawner>(), ("BullerPrefab", bullet), ("speed", 20f));
-            Player.AddComponent<networrrrrrk>();
+            Player.AddComponent<NetworkSpawnLogger>();
             Player.AddComponent<BacktoMainMenu>();
             Player.AddComponent<NetworkObject>().Spawn();
         }
