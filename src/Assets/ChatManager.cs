@@ -44,7 +44,7 @@ public class ChatManager : MonoBehaviour {
         newMessage.GetComponent<TextMeshProUGUI>().color = _systemTextcolor;
     }
 
-    void SendPlayerMessag(string msg, Friend friend) {
+    void SendPlayerMessage(string msg, Friend friend) {
         GameObject newMessage = Instantiate(_messagePrefab, _messagesContainer.transform);
         newMessage.GetComponent<TextMeshProUGUI>().text = friend.Name + ": " + msg;
         newMessage.GetComponent<TextMeshProUGUI>().color = _playerTextcolor;
@@ -55,7 +55,7 @@ public class ChatManager : MonoBehaviour {
     }
 
     private void OnGameMessageReceived(Steamworks.Data.Lobby lobby, Friend friend, string msg) {
-        SendPlayerMessag(msg, friend);
+        SendPlayerMessage(msg, friend);
     }
 
     private void OnLobbyInvite(Friend friend, Steamworks.Data.Lobby lobby) {
@@ -87,7 +87,7 @@ public class ChatManager : MonoBehaviour {
 
     void ToggleChatMessages() {
         Debug.Log("Enter pressed");
-        if (_messageInputField.gameObject.activeSelf == true) {
+        if (_messageInputField.gameObject.activeSelf) {
             if (!string.IsNullOrEmpty(_messageInputField.text)) {
                 LobbySaver.instance.CurrentLobby?.SendChatString(_messageInputField.text);
                 _messageInputField.text = "";
