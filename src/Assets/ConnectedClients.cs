@@ -11,15 +11,15 @@ public class ConnectedClients : NetworkBehaviour
         NetworkManager.Singleton.OnClientConnectedCallback -= ClientConnected;
     }
 
-    private void ClientConnected(ulong obj) {
+    private void ClientConnected(ulong clientId) {
         if (IsServer) {
             Debug.Log("Server connected ");
-            ClientRpcParams clientRpcParams = new ClientRpcParams { Send = new ClientRpcSendParams { TargetClientIds = new ulong[] { obj } } };
+            ClientRpcParams clientRpcParams = new ClientRpcParams { Send = new ClientRpcSendParams { TargetClientIds = new ulong[] { clientId } } };
             SendDataClientRpc(clientRpcParams);
         }
     }
 
     [ClientRpc]
-    void SendDataClientRpc(ClientRpcParams clientrpc = default) {
+    void SendDataClientRpc(ClientRpcParams clientRpcParams = default) {
     }
 }
